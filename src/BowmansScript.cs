@@ -1,0 +1,130 @@
+using FluffyUnderware.Curvy;
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Archer enemy that walks a spline, stops to fire arrows at the dragon when in range, and dies on
+/// the first hit. Its own Start hides the base Start, so base fields like dragon and maxHp stay
+/// unset here.
+/// </summary>
+public class BowmansScript : Canons
+{
+    public GameObject fire;
+    private GameObject game;
+    private float deltaTime;
+    private bool death;
+    private bool playing;
+    public int burningTime;
+
+    // Use this for initialization
+    void Start()
+    {
+        game = GameObject.FindGameObjectWithTag("Game");
+        hp = game.GetComponent<MainGame>().bowMansHp;
+        // The first arrow waits a full shootingTime, not zero.
+        deltaTime = shootingTime;
+    }
+
+    void OnEnable()
+    {
+        // Keeps a dead archer frozen in its death pose when re-enabled.
+        if (death)
+            GetComponent<Animation>().enabled = false;
+        else
+            GetComponent<Animation>().enabled = true;
+    }
+
+    void OnCollisionEnter(Collision col)
+    {
+        Coll(col.gameObject);
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        Coll(other.gameObject);
+    }
+
+    private void Coll(GameObject name)
+    {
+        if (name.tag == "Projectile" || name.tag == "Fire")
+        {
+            // Guards against several hits in one frame reporting the same kill twice.
+            if (!death)
+            {
+                game.GetComponent<MainGame>().BowmanDestroying();
+                GetComponent<FollowSpline>().enabled = false;
+                death = true;
+                GetComponent<Animation>().Play("death");
+                StartCoroutine(Wait());
+            }            
+        }
+    }
+
+    void Update()
+    {
+         if (GameScript.shooting && !death)
+        {
+            float dis = Vector3.Distance(transform.position, GameScript.dragon.transform.position);
+
+            deltaTime -= Time.deltaTime;
+
+            // Leaving range clears playing, so the walk branch below resumes next frame even if a
+            // shot coroutine is still running.
+            if (dis >= shootingDistance)
+                playing = false;
+
+            // Only the timer is reset here; the shot itself is delayed by the bow animation length
+            // inside the coroutine.
+            if ((dis < shootingDistance) && (!game.GetComponent<MainGame>().GetEnd()) && (deltaTime < 0))
+            {
+                playing = true;
+                deltaTime = shootingTime;
+                StartCoroutine(WaitForAnimation(gameObject.GetComponent<Animation>()));
+            }
+            else
+            {
+                if (!playing)
+                {
+                    GetComponent<Animation>().Play("walk");
+                    GetComponent<FollowSpline>().enabled = true;
+                }
+            }
+        }
+    }
+
+    IEnumerator Wait()
+    {
+        GetComponent<Animation>().Play("death");
+        yield return new WaitForSeconds(
+           burningTime
+        );
+    }
+
+    IEnumerator WaitForAnimation(Animation animation)
+    {
+        GetComponent<FollowSpline>().enabled = false;
+        transform.LookAt(GameScript.dragon.transform);
+        if (!death)
+        { 
+            GetComponent<Animation>().Play("bow");
+        }
+        // The arrow is spawned after the draw animation ends, so death during this wait still lets
+        // it fire.
+        yield return new WaitForSeconds(animation["bow"].length);
+        GetComponent<AudioSource>().Play();
+        projectilee = Instantiate(ball, spawnPoint.transform.position, Quaternion.identity) as GameObject;
+        projectilee.transform.LookAt(GameScript.dragon.transform);
+        temp = projectilee.GetComponent<Rigidbody>();
+        // Velocity follows the archer's forward, set by LookAt before the draw, not the
+        // projectile's own aim.
+        temp.velocity = transform.TransformDirection(Vector3.forward * game.GetComponent<MainGame>().force);
+        if (!death)
+        {
+            GetComponent<Animation>().Play("idle_break");
+        }
+        yield return new WaitForSeconds(animation["idle_break"].length);
+        // Assigned to the shared field, which the next shot may overwrite; the local Destroy still
+        // targets this arrow.
+        Destroy(projectilee, 10f);
+    }
+}
