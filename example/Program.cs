@@ -73,9 +73,9 @@ public static class Program
         {
             Console.WriteLine("missing a value: " + line);
         }
-        catch (Exception e) when (e is FormatException || e is ArgumentException)
+        catch (Exception e) when (e is FormatException || e is ArgumentException || e is NullReferenceException)
         {
-            Console.WriteLine("can't read: " + line);
+            Console.WriteLine("no such script, member or value: " + line);
         }
     }
 
