@@ -49,7 +49,7 @@ public static class Program
         {
             switch (w[0])
             {
-                case "send": Send(target, w[2], w.Length > 3 ? w[3] : null); break;
+                case "send": Send(target, w[2]); break;
                 case "hit": Touch(target, w[2], "OnCollisionEnter", 0); break;
                 case "trigger": Touch(target, w[2], "OnTriggerEnter", 0); break;
                 case "stay": Touch(target, w[2], "OnTriggerStay", Number(w[3])); break;
@@ -86,11 +86,11 @@ public static class Program
 
     // "Method" is sent to every script of the object, as NGUI's OnClick is; "Script.Method" calls
     // that script's public method, as a button's event does.
-    static void Send(GameObject target, string message, string value)
+    static void Send(GameObject target, string message)
     {
         string[] parts = message.Split('.');
         if (parts.Length == 1)
-            target.SendMessage(message, value);
+            target.SendMessage(message);
         else
         {
             Component script = Script(target, parts[0]);
