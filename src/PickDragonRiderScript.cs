@@ -37,10 +37,10 @@ public class PickDragonRiderScript : MonoBehaviour {
             hairsMale[counters[0]].SetActive(true);
             counters[1] = GameScript.character.Face;
             faceMale[counters[1]].SetActive(true);
-            // The other sex's parts at the same indexes are turned on too; they sit under the
-            // inactive female root, so they are ready if the sex is switched.
-            hairsFemale[counters[0]].SetActive(true);
-            faceFemale[counters[1]].SetActive(true);
+            // Element 0 of each female array is turned on under the inactive female root, where
+            // NullIt leaves the counters if the sex is switched.
+            hairsFemale[0].SetActive(true);
+            faceFemale[0].SetActive(true);
             counters[2] = GameScript.character.SkinColor;
             maleBody.GetComponent<SkinnedMeshRenderer>().material = skinColorMale[counters[2]];
             faceMale[counters[1]].GetComponentInChildren<SkinnedMeshRenderer>().material = skinColorMale[counters[2]];

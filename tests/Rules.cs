@@ -81,6 +81,7 @@ public class Rules : Play
         Character c = GameScript.character;
         Assert.Equal(new object[] { "female", 0, 0, 0, 0 }, new object[] { c.Sex, c.Hair, c.Face, c.SkinColor, c.HairColor });
         Assert.True(Active("Female") && !Active("Male"));
+        Assert.True(Active("FemaleHair0") && Active("FemaleFace0") && !Active("FemaleHair2") && !Active("FemaleFace1"));
         Run("send RiderEditor Done");
         Assert.Equal("female", PlayerPrefs.GetString("sex"));
         Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { "head", "face", "skin", "hairColor" }.Select(k => PlayerPrefs.GetInt(k)));
