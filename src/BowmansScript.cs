@@ -108,11 +108,12 @@ public class BowmansScript : Canons
         { 
             GetComponent<Animation>().Play("bow");
         }
-        // The arrow is spawned after the draw animation ends, so death during this wait still lets
-        // it fire.
+        // The arrow is spawned after the draw animation ends, unless the archer died during it.
         yield return new WaitForSeconds(animation["bow"].length);
+        if (death)
+            yield break;
         GetComponent<AudioSource>().Play();
-        projectilee = Instantiate(ball, spawnPoint.transform.position, Quaternion.identity) as GameObject;
+        GameObject arrow = projectilee = Instantiate(ball, spawnPoint.transform.position, Quaternion.identity) as GameObject;
         projectilee.transform.LookAt(GameScript.dragon.transform);
         temp = projectilee.GetComponent<Rigidbody>();
         // Velocity follows the archer's forward, set by LookAt before the draw, not the
@@ -123,8 +124,7 @@ public class BowmansScript : Canons
             GetComponent<Animation>().Play("idle_break");
         }
         yield return new WaitForSeconds(animation["idle_break"].length);
-        // Assigned to the shared field, which the next shot may overwrite; the local Destroy still
-        // targets this arrow.
-        Destroy(projectilee, 10f);
+        // The shared field may hold a newer shot's arrow by now, so this shot's own arrow is destroyed.
+        Destroy(arrow, 10f);
     }
 }

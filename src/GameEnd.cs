@@ -103,9 +103,9 @@ public class GameEnd : MonoBehaviour {
         // while the bars are still animating.
         GameScript.experiencesDragons[oldDragon.GetComponent<Dragon>().id] += dragonExperiences;
         GameScript.character.Experiences += charExperiences;
-        // Only a better rating overwrites the stored one. Indexing uses numberOfLevel - 1, while
-        // the -1 mark above uses numberOfLvl directly.
-        if (levels[gameEngine.GetComponent<MainGame>().numberOfLevel -1] < calculated)
+        // Only a better rating from a won round overwrites the stored one, so a loss keeps -1.
+        // Indexing uses numberOfLevel - 1, while the -1 mark above uses numberOfLvl directly.
+        if (calculated > 0 && levels[gameEngine.GetComponent<MainGame>().numberOfLevel -1] < calculated)
         {
             if (calculated == 0)
                 calculated = 1;

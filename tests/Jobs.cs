@@ -183,6 +183,9 @@ public class Jobs : Play
         Run("hit Bowman Fire", "hit Bowman Projectile");
         Assert.Equal("death", animation.playing);
         Assert.Equal(20, Get<MainGame>("Game").Calculate());
+        StartRound("level 01");
+        Run("wait 3.8", "hit Bowman Projectile", "wait 1");
+        Assert.Null(Engine.Find("Arrow(Clone)"));
     }
 
     [Fact]
@@ -199,13 +202,15 @@ public class Jobs : Play
     [Fact]
     public void BallsTakeTheDragonsHpUntilTheRoundIsLost()
     {
-        StartRound("level 01");
+        PlayerPrefsX.SetIntArray("levels", new[] { 3, -1, 0 });
+        StartRound("level 02");
         Run("hit Dragon Ball", "trigger Dragon Ball", "hit Dragon Projectile");
         Assert.Equal(80, Get<Dragon>("Dragon").hp);
         Assert.Equal("80/100", Text("Health"));
         Lose();
         Assert.True(Active("GameEnd") && Active("Lost") && !Active("Victory") && !Active("Star1"));
         Assert.Equal("MENU", Text("EndLabel"));
+        Assert.Equal(new[] { 3, -1, 0 }, Levels());
     }
 
     [Fact]
