@@ -31,9 +31,8 @@ public class MainCanvas : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-        // Ticks once for each second of wall time past the last tick. It starts counting before
-        // the GO countdown finishes.
-        if((Time.time - cas) > 1.0f && !konecc)
+        // Ticks once for each second of wall time past the last tick. It starts counting at GO.
+        if((Time.time - cas) > 1.0f && !konecc && gameEngineSC.started)
         {
             cass--;
             sekundy = (int)(cass % 60);
@@ -76,6 +75,7 @@ public class MainCanvas : MonoBehaviour {
         game.SetActive(true);
         joy.SetActive(true);
         gameEngine.GetComponent<MainGame>().started = true;
+        cas = Time.time;
         yield return new WaitForSeconds(0.5f);
         startTime.text = string.Empty;
     }
