@@ -11,7 +11,6 @@ public class BowmansScript : Canons
 {
     public GameObject fire;
     private GameObject game;
-    private float deltaTime;
     private bool death;
     private bool playing;
     public int burningTime;
@@ -22,7 +21,7 @@ public class BowmansScript : Canons
         game = GameObject.FindGameObjectWithTag("Game");
         hp = game.GetComponent<MainGame>().bowMansHp;
         // The first arrow waits a full shootingTime, not zero.
-        deltaTime = shootingTime;
+        shotTimer = shootingTime;
     }
 
     void OnEnable()
@@ -44,9 +43,9 @@ public class BowmansScript : Canons
         Coll(other.gameObject);
     }
 
-    private void Coll(GameObject name)
+    private void Coll(GameObject other)
     {
-        if (name.tag == "Projectile" || name.tag == "Fire")
+        if (other.tag == "Projectile" || other.tag == "Fire")
         {
             // Guards against several hits in one frame reporting the same kill twice.
             if (!death)
@@ -66,7 +65,7 @@ public class BowmansScript : Canons
         {
             float dis = Vector3.Distance(transform.position, GameScript.dragon.transform.position);
 
-            deltaTime -= Time.deltaTime;
+            shotTimer -= Time.deltaTime;
 
             // Leaving range clears playing, so the walk branch below resumes next frame even if a
             // shot coroutine is still running.
@@ -75,10 +74,10 @@ public class BowmansScript : Canons
 
             // Only the timer is reset here; the shot itself is delayed by the bow animation length
             // inside the coroutine.
-            if ((dis < shootingDistance) && (!game.GetComponent<MainGame>().GetEnd()) && (deltaTime < 0))
+            if ((dis < shootingDistance) && (!game.GetComponent<MainGame>().GetEnd()) && (shotTimer < 0))
             {
                 playing = true;
-                deltaTime = shootingTime;
+                shotTimer = shootingTime;
                 StartCoroutine(WaitForAnimation(gameObject.GetComponent<Animation>()));
             }
             else
@@ -113,12 +112,11 @@ public class BowmansScript : Canons
         if (death)
             yield break;
         GetComponent<AudioSource>().Play();
-        GameObject arrow = projectilee = Instantiate(ball, spawnPoint.transform.position, Quaternion.identity) as GameObject;
-        projectilee.transform.LookAt(GameScript.dragon.transform);
-        temp = projectilee.GetComponent<Rigidbody>();
+        GameObject arrow = projectile = Instantiate(ball, spawnPoint.transform.position, Quaternion.identity);
+        projectile.transform.LookAt(GameScript.dragon.transform);
         // Velocity follows the archer's forward, set by LookAt before the draw, not the
         // projectile's own aim.
-        temp.velocity = transform.TransformDirection(Vector3.forward * game.GetComponent<MainGame>().force);
+        projectile.GetComponent<Rigidbody>().velocity = transform.TransformDirection(Vector3.forward * game.GetComponent<MainGame>().force);
         if (!death)
         {
             GetComponent<Animation>().Play("idle_break");

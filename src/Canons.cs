@@ -15,16 +15,15 @@ public class Canons : MonoBehaviour {
     public GameObject FireCannon;
     public GameObject destroyObject;
     
-    protected GameObject projectilee;
-    protected Rigidbody temp;
+    protected GameObject projectile;
 
     private int force;
     private int maxHp;
     private bool isDead;
     private GameObject game;
     protected GameObject dragon;
-    private float time;
-    protected float dm;
+    private float fireTime;
+    protected float shotTimer;
     public GameObject muzzle;
 
     // Use this for initialization
@@ -35,7 +34,7 @@ public class Canons : MonoBehaviour {
         maxHp = hp;
         force = game.GetComponent<MainGame>().force;
 		dragon = GameObject.FindGameObjectWithTag("Dragon");
-        dm = shootingTime;
+        shotTimer = shootingTime;
     }
 
     // Update is called once per frame
@@ -50,16 +49,15 @@ public class Canons : MonoBehaviour {
 
             // The timer keeps counting out of range, so a dragon entering range after cooldown is
             // shot at once.
-            dm -= Time.deltaTime;
+            shotTimer -= Time.deltaTime;
 
-            if ((dis < shootingDistance) && (!game.GetComponent<MainGame>().GetEnd()) && (dm < 0))
+            if ((dis < shootingDistance) && (!game.GetComponent<MainGame>().GetEnd()) && (shotTimer < 0))
             {
                 gameObject.GetComponent<AudioSource>().Play();
-                dm = shootingTime;
-                projectilee = Instantiate(ball, spawnPoint.transform.position, lookingTarget.transform.rotation) as GameObject;
-                temp = projectilee.GetComponent<Rigidbody>();
-                temp.velocity = lookingTarget.transform.TransformDirection(Vector3.forward * force);
-                Destroy(projectilee, 10);
+                shotTimer = shootingTime;
+                projectile = Instantiate(ball, spawnPoint.transform.position, lookingTarget.transform.rotation);
+                projectile.GetComponent<Rigidbody>().velocity = lookingTarget.transform.TransformDirection(Vector3.forward * force);
+                Destroy(projectile, 10);
                 if(muzzle != null)
                     muzzle.SetActive(true);
             }
@@ -107,20 +105,20 @@ public class Canons : MonoBehaviour {
     {
         // One timer is shared by every lingering collider, so overlapping fire deals at most one
         // hit per two seconds in total.
-        time += Time.deltaTime;
-        if (time > 2)
+        fireTime += Time.deltaTime;
+        if (fireTime > 2)
         {
             Coll(other.gameObject);
-            time = 0;
+            fireTime = 0;
         }
     }
 
-    private void Coll(GameObject gmobj)
+    private void Coll(GameObject other)
     {
-        if (gmobj.tag == "Fire" || gmobj.tag == "Projectile")
+        if (other.tag == "Fire" || other.tag == "Projectile")
         {
             // Fire deals half the dragon damage, using integer division, so damage 5 removes 2.
-            if (gmobj.tag == "Fire")
+            if (other.tag == "Fire")
                 hp -= GameScript.dragon.GetComponent<Dragon>().damage / 2;
             else
             {
