@@ -62,7 +62,7 @@ public class Canons : MonoBehaviour {
                     muzzle.SetActive(true);
             }
             // maxHp comes from canonsHp at Start; a zero value would divide by zero here.
-            hps.GetComponent<UISlider>().sliderValue = (float)hp / (float)maxHp;
+            hps.GetComponent<UISlider>().sliderValue = (float)hp / maxHp;
         }
     }
 

@@ -19,9 +19,9 @@ public class Dragon : MonoBehaviour {
         Coll(other.gameObject);
     }
 
-    private void Coll(GameObject ball)
+    private void Coll(GameObject other)
     {
-        if (ball.tag == "Ball")
+        if (other.tag == "Ball")
             hp -= GameObject.FindGameObjectWithTag("Game").GetComponent<MainGame>().ballDamage;
     }
 }

@@ -55,7 +55,7 @@ public class GameEnd : MonoBehaviour {
         // This value is always overwritten by the time-based rating below, so Calculate only
         // matters for any side effects it has.
         calculated = (int)gameEngine.GetComponent<MainGame>().Calculate() / 30;
-        hp = gameEngine.GetComponent<MainGame>().hpp();
+        hp = gameEngine.GetComponent<MainGame>().DragonHp();
         // Rating comes from the share of time left. With 120s: 0-18s gives 1 star, 18-36s gives 2,
         // and more gives 3. Exactly 18s falls into the first branch.
         if(cass >= 0.0f && cass <= startTime * 0.15f)
@@ -88,7 +88,7 @@ public class GameEnd : MonoBehaviour {
         // Pops one star per rating point. The stars array needs at least 3 entries.
         for(int i = 0; i < calculated; i++)
         {
-            StartCoroutine(Starter(stars[i]));
+            StartCoroutine(PopStar(stars[i]));
         }
         // A level with no stored rating that is cleared gets marked -1.
         if(levels[numberOfLvl] <= 0 && calculated > 0)
@@ -98,7 +98,7 @@ public class GameEnd : MonoBehaviour {
         // Experience is 300-999 per star, so a lost round gives 0.
         dragonExperiences = calculated * UnityEngine.Random.Range(300, 1000);
         charExperiences = calculated * UnityEngine.Random.Range(300, 1000);
-        StartCoroutine(InitExpes(dragonExperiences, charExperiences));
+        StartCoroutine(FillExperienceBars(dragonExperiences, charExperiences));
         // Experience is added before the save below, so it persists even if the scene changes
         // while the bars are still animating.
         GameScript.experiencesDragons[oldDragon.GetComponent<Dragon>().id] += dragonExperiences;
@@ -119,18 +119,18 @@ public class GameEnd : MonoBehaviour {
     /// <summary>
     /// Animates the bars frame by frame. The dragon bar finishes first, then the character bar.
     /// </summary>
-    IEnumerator InitExpes(int dragonExperiences, int charExperiences)
+    IEnumerator FillExperienceBars(int dragonExperiences, int charExperiences)
     {
         // 1000 experience per level. The bar starts at the remainder: 2350 experience gives level
         // 3 with the bar at 0.35.
         int levelDragon = GameScript.experiencesDragons[GameScript.selectedDragon] / 1000;
         int levelChar = GameScript.character.Experiences / 1000;
-        float tmp = GameScript.experiencesDragons[GameScript.selectedDragon] - levelDragon * 1000;
-        float tmpC = GameScript.character.Experiences - levelChar * 1000;
+        float dragonProgress = GameScript.experiencesDragons[GameScript.selectedDragon] - levelDragon * 1000;
+        float charProgress = GameScript.character.Experiences - levelChar * 1000;
         dragonLvl.GetComponent<UILabel>().text = (levelDragon + 1).ToString();
         charLvl.GetComponent<UILabel>().text = (levelChar + 1).ToString();
-        dragonXP.transform.localScale = new Vector3(tmp / 1000.0f, 1.0f, 1.0f);
-        charXP.transform.localScale = new Vector3(tmpC / 1000.0f, 1.0f, 1.0f);
+        dragonXP.transform.localScale = new Vector3(dragonProgress / 1000.0f, 1.0f, 1.0f);
+        charXP.transform.localScale = new Vector3(charProgress / 1000.0f, 1.0f, 1.0f);
         // Each step shows 8 experience as 0.008 of the bar, so 1000 experience fills the bar once.
         for (int i = 0; i < dragonExperiences / 8; i++)
         {
@@ -231,7 +231,7 @@ public class GameEnd : MonoBehaviour {
     /// Grows the star to 1.5 scale in 75 steps, then shrinks it back to 1.0 in 25 steps. The tiny
     /// waits amount to about one frame per step.
     /// </summary>
-    IEnumerator Starter(GameObject star)
+    IEnumerator PopStar(GameObject star)
     {
         star.SetActive(true);
         star.transform.localScale = new Vector3(0.0f, 0.0f, 0.0f);

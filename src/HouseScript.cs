@@ -28,11 +28,11 @@ public class HouseScript : MonoBehaviour {
         StartCoroutine(Coll(other.gameObject));
     }
 
-    IEnumerator Coll(GameObject coll)
+    IEnumerator Coll(GameObject other)
     {
         // Hits that land during the 2s delay still count, so HouseDestroying can be called more
         // than once for the same house.
-        if (coll.tag == "Projectile" || coll.tag == "Fire")
+        if (other.tag == "Projectile" || other.tag == "Fire")
         {
             hp -= GameScript.dragon.GetComponent<Dragon>().damage;
             if (hp <= 0)

@@ -19,10 +19,10 @@ public class MainCanvas : MonoBehaviour {
     /// time left.
     /// </summary>
     public float cass = 120;
-    int sekundy;
-    int minuty;
-    float cas;
-    bool konecc;
+    int seconds;
+    int minutes;
+    float lastTick;
+    bool timeUp;
 
     void Start()
     {
@@ -32,29 +32,29 @@ public class MainCanvas : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Ticks once for each second of wall time past the last tick. It starts counting at GO.
-        if((Time.time - cas) > 1.0f && !konecc && gameEngineSC.started)
+        if((Time.time - lastTick) > 1.0f && !timeUp && gameEngineSC.started)
         {
             cass--;
-            sekundy = (int)(cass % 60);
-            minuty = (int)(cass / 60);
+            seconds = (int)(cass % 60);
+            minutes = (int)(cass / 60);
             // Clamps at 0 and stops ticking. The label shown for that tick still used the value
             // before clamping.
             if (cass <= 0.0f)
             {
                 cass = 0;
-                konecc = true;
+                timeUp = true;
             }
-            time.text = string.Format("{0:0}:{1:00}", minuty, sekundy);
-            cas = Time.time;
+            time.text = string.Format("{0:0}:{1:00}", minutes, seconds);
+            lastTick = Time.time;
         }
         // Health above the maximum is displayed as capped at 100.
-        if((float)gameEngineSC.GetDrake().hp / (float)gameEngineSC.MaxHp() > 1.0f)
+        if((float)gameEngineSC.GetDrake().hp / gameEngineSC.MaxHp() > 1.0f)
         {
             hp.GetComponent<UILabel>().text = "100/100";
         }
         else
         {
-            hp.GetComponent<UILabel>().text = ((int)((float)gameEngineSC.GetDrake().hp / (float)gameEngineSC.MaxHp() * 100.0f)).ToString() + "/100";
+            hp.GetComponent<UILabel>().text = ((int)((float)gameEngineSC.GetDrake().hp / gameEngineSC.MaxHp() * 100.0f)).ToString() + "/100";
         }
     }
 
@@ -75,7 +75,7 @@ public class MainCanvas : MonoBehaviour {
         game.SetActive(true);
         joy.SetActive(true);
         gameEngine.GetComponent<MainGame>().started = true;
-        cas = Time.time;
+        lastTick = Time.time;
         yield return new WaitForSeconds(0.5f);
         startTime.text = string.Empty;
     }

@@ -23,7 +23,7 @@ public class MainGame : MonoBehaviour {
 
     void Start()
     {
-        maxHp = hpp();
+        maxHp = DragonHp();
         // Counted before StartGame deactivates the world; archers are Canons too.
         targets = FindObjectsOfType<Canons>().Length + FindObjectsOfType<HouseScript>().Length;
         rider.Init();
@@ -47,7 +47,7 @@ public class MainGame : MonoBehaviour {
 
     void Update()
     {
-        if (!end && (destroyed >= targets || hpp() <= 0))
+        if (!end && (destroyed >= targets || DragonHp() <= 0))
         {
             end = true;
             gameEnd.End(GameScript.dragon, numberOfLevel);
@@ -68,7 +68,7 @@ public class MainGame : MonoBehaviour {
         return destroyed * 100.0f / targets;
     }
 
-    public int hpp()
+    public int DragonHp()
     {
         return GetDrake().hp;
     }

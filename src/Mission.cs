@@ -7,7 +7,7 @@ public class Mission : MonoBehaviour {
     public GameObject locked;
     public int numberOfLvl;
 
-    private bool playAble = false;
+    private bool playable = false;
 
     /// <summary>
     /// Level 1 is always unlocked; any other level unlocks when its stored value is non-zero, and a
@@ -16,11 +16,11 @@ public class Mission : MonoBehaviour {
     void Start()
     {
         if (numberOfLvl == 1)
-            playAble = true;
+            playable = true;
         else if (GameScript.levels[numberOfLvl-1] > 0)
-            playAble = true;
+            playable = true;
         else if (GameScript.levels[numberOfLvl - 1] < 0)
-            playAble = true;
+            playable = true;
 
         // A value above stars.Length would index past the star array.
         for(int i = 0; i < GameScript.levels[numberOfLvl-1]; i++)
@@ -28,13 +28,13 @@ public class Mission : MonoBehaviour {
             stars[i].SetActive(true);
         }
             
-        if (playAble)
+        if (playable)
             locked.SetActive(false);
     }
 
     void Play()
     {
-        if (playAble)
+        if (playable)
         {
             // Scenes are looked up by the name "level " followed by sceneName.
             SceneManager.LoadScene("level " + sceneName);
